@@ -1,0 +1,5 @@
+public enum GameModes
+{
+	Story,
+	Survival
+}

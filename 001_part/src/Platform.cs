@@ -1,0 +1,9 @@
+public enum Platform
+{
+	GooglePlay,
+	iOS,
+	Android,
+	MacAppStore,
+	Standalone,
+	Steam
+}
