@@ -30,10 +30,46 @@ public static class Scene
 		muzzle.emitterTag = "Sparks";
 		muzzle.emitOnUpdate = true;
 		Place("Mode Select").AddComponent<GameModeSelector>();
+		Object.Instantiate(UIManagerPrefab());
+		Object.Instantiate(StorePrefab());
 
 		foreach (GameObject go in placed)
 			go.SetActive(true);
 		placed.Clear();
+	}
+
+	public static GameObject UIManagerPrefab()
+	{
+		GameObject manager = Host.Prefab("UIManager");
+		manager.AddComponent<UIMenuManager>().menus = new UIMenu[] { Popup("GenericPopup"), Popup("LoadingPopup") };
+		return manager;
+	}
+
+	static UIMenu Popup(string name)
+	{
+		GenericPopup popup = Host.Prefab(name).AddComponent<GenericPopup>();
+		popup.messageText = Host.Prefab("Message", popup.transform).AddComponent<TextMesh>();
+		popup.button1Text = Host.Prefab("Button1", popup.transform).AddComponent<TextMesh>();
+		popup.button2Text = Host.Prefab("Button2", popup.transform).AddComponent<TextMesh>();
+		return popup;
+	}
+
+	public static GameObject StorePrefab()
+	{
+		GameObject store = Host.Prefab("Store");
+		store.AddComponent<Store>();
+		Item(store, "CoinMint", "Coin Mint", StoreItem.PurchaseType.NonConsumable, 1.99f).gameObject.AddComponent<CoinMintTrialDescriptionUpdater>();
+		Item(store, "Grenades", "Grenades", StoreItem.PurchaseType.Consumable, 0.99f);
+		return store;
+	}
+
+	static StoreItem Item(GameObject store, string name, string title, StoreItem.PurchaseType type, float price)
+	{
+		StoreItem item = Host.Prefab(name, store.transform).AddComponent<StoreItem>();
+		item.displayTitle = title;
+		item.purchaseType = type;
+		item.price = price;
+		return item;
 	}
 
 	static GameObject Place(string name, Transform parent = null)

@@ -53,9 +53,11 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			bool was = activeInHierarchy;
+			if (was && !value)
+				Host.Enable(this, false);
 			active = value;
-			if (was != activeInHierarchy)
-				Host.Enable(this, value);
+			if (!was && activeInHierarchy)
+				Host.Enable(this, true);
 		}
 
 		public T AddComponent<T>() where T : Component, new() { return (T)Host.Attach(this, new T()); }
