@@ -9,7 +9,10 @@ public static class Program
 	{
 		Application.isEditor = true;
 		Scene.Load();
-		Host.Run(20);
+		Host.Run(2);
+		// The player taps away the promotion shown at launch.
+		Host.Tap(new Vector3(100, 100, 0));
+		Host.Run(18);
 		Console.WriteLine("Ran " + Time.frameCount + " frames, " + Time.time + " s.");
 	}
 }

@@ -30,8 +30,11 @@ public static class Scene
 		muzzle.emitterTag = "Sparks";
 		muzzle.emitOnUpdate = true;
 		Place("Mode Select").AddComponent<GameModeSelector>();
-		Object.Instantiate(UIManagerPrefab());
+		Place("Input").AddComponent<InputManager>();
+		GameObject uiManager = UIManagerPrefab();
+		Object.Instantiate(uiManager);
 		Object.Instantiate(StorePrefab());
+		Place("PlayHaven Spawner").AddComponent<PlayHavenSpawner>().playHavenManager = PlayHavenPrefab(uiManager.GetComponent<UIMenuManager>().menus);
 
 		foreach (GameObject go in placed)
 			go.SetActive(true);
@@ -41,8 +44,13 @@ public static class Scene
 	public static GameObject UIManagerPrefab()
 	{
 		GameObject manager = Host.Prefab("UIManager");
-		manager.AddComponent<UIMenuManager>().menus = new UIMenu[] { Popup("GenericPopup"), Popup("LoadingPopup") };
+		manager.AddComponent<UIMenuManager>().menus = new UIMenu[] { Popup("GenericPopup"), Popup("LoadingPopup"), Menu("StoreMenu"), Menu("ArmoryMenu"), Menu("MainMenu") };
 		return manager;
+	}
+
+	static UIMenu Menu(string name)
+	{
+		return Host.Prefab(name).AddComponent<UIMenu>();
 	}
 
 	static UIMenu Popup(string name)
@@ -70,6 +78,31 @@ public static class Scene
 		item.purchaseType = type;
 		item.price = price;
 		return item;
+	}
+
+	/// <summary>
+	/// The PlayHaven manager with the game's handlers, a placement trigger for each placement, and
+	/// the store trigger, given the UI manager's menus.
+	/// </summary>
+	public static GameObject PlayHavenPrefab(UIMenu[] menus)
+	{
+		GameObject manager = Host.Prefab("PlayHavenManager");
+		manager.AddComponent<PlayHavenManager>();
+		manager.AddComponent<PlayHavenHelper>();
+		manager.AddComponent<PlayHavenManualOpenCalls>();
+		manager.AddComponent<PlayHavenGamePauser>();
+		manager.AddComponent<PlayHavenInputBlocker>();
+		manager.AddComponent<PlayHavenRewardHandler>();
+		PlayHavenInStoreTrigger storeTrigger = manager.AddComponent<PlayHavenInStoreTrigger>();
+		storeTrigger.storeMenus = new UIMenu[] { menus[2], menus[3] };
+		storeTrigger.ignoreChangeMenus = new UIMenu[] { menus[0], menus[1] };
+		foreach (PlayHavenConstants.PlacementId placement in System.Enum.GetValues(typeof(PlayHavenConstants.PlacementId)))
+		{
+			GameObject trigger = Host.Prefab(placement.ToString(), manager.transform);
+			trigger.AddComponent<PlayHaven.PlayHavenContentRequester>().placement = placement;
+			trigger.AddComponent<PlayHavenPlacementTrigger>();
+		}
+		return manager;
 	}
 
 	static GameObject Place(string name, Transform parent = null)

@@ -23,7 +23,7 @@ public class PlayHavenHelper : MonoBehaviour
             return;
         
         if (onTriggerPlacement != null)
-		    onTriggerPlacement(PlayHavenConstants.PlacementId.exitback);
+		    onTriggerPlacement(PlayHavenConstants.PlacementId.more_games_opened);
     }
     
     public void AbortMission()
@@ -32,7 +32,7 @@ public class PlayHavenHelper : MonoBehaviour
             return;
 
         if (onTriggerPlacement != null)
-            onTriggerPlacement(PlayHavenConstants.PlacementId.missionabort);
+            onTriggerPlacement(PlayHavenConstants.PlacementId.mission_aborted);
     }
 
     /// <summary>
@@ -74,7 +74,7 @@ public class PlayHavenHelper : MonoBehaviour
         else
         {
             if (onTriggerPlacement != null)
-                onTriggerPlacement(PlayHavenConstants.PlacementId.store_exit_purchase);
+                onTriggerPlacement(PlayHavenConstants.PlacementId.store_exit);
         }
 
         purchaseMadeThisEnter = false;

@@ -11,7 +11,7 @@ public class PlayHavenManualOpenCalls : MonoBehaviour
         
         PlayHavenManager.Instance.OpenNotification();
         // The placement is passed by its enum name.
-        PlayHavenManager.Instance.ContentRequest(PlayHavenConstants.PlacementId.opengame.ToString());
+        PlayHavenManager.Instance.ContentRequest(PlayHavenConstants.PlacementId.game_launch.ToString());
     }
 
     void Update() { }
@@ -22,12 +22,12 @@ public class PlayHavenManualOpenCalls : MonoBehaviour
             return;
         
         // A resume only counts after a real pause, so an unpause without a prior pause does not
-        // follow opengame with reopengame.
+        // follow game_launch with game_resume.
         if (!pause && paused)
         {
             paused = false;
             PlayHavenManager.Instance.OpenNotification();
-            PlayHavenManager.Instance.ContentRequest(PlayHavenConstants.PlacementId.reopengame.ToString());
+            PlayHavenManager.Instance.ContentRequest(PlayHavenConstants.PlacementId.game_resume.ToString());
         }
         else if (pause)
         {

@@ -94,6 +94,7 @@ public class Store : Singleton<Store>
 		RealWorldUserValue += item.price;
 		RealWorldPurchaseMade = true;
 		Save();
+		PlayHavenHelper.TrackPurchaseMade(new GooglePurchase { productId = productID, purchaseState = GooglePurchase.GooglePurchaseState.purchased });
 		if (onVendorPurchaseComplete != null)
 			onVendorPurchaseComplete();
 	}
