@@ -31,6 +31,7 @@ public static class Scene
 		muzzle.emitOnUpdate = true;
 		Place("Mode Select").AddComponent<GameModeSelector>();
 		Place("Input").AddComponent<InputManager>();
+		Place("Fyber").AddComponent<FyberManager>();
 		GameObject uiManager = UIManagerPrefab();
 		Object.Instantiate(uiManager);
 		Object.Instantiate(StorePrefab());
@@ -44,13 +45,31 @@ public static class Scene
 	public static GameObject UIManagerPrefab()
 	{
 		GameObject manager = Host.Prefab("UIManager");
-		manager.AddComponent<UIMenuManager>().menus = new UIMenu[] { Popup("GenericPopup"), Popup("LoadingPopup"), Menu("StoreMenu"), Menu("ArmoryMenu"), Menu("MainMenu") };
+		manager.AddComponent<UIMenuManager>().menus = new UIMenu[] { Popup("GenericPopup"), Popup("LoadingPopup"), Menu("StoreMenu"), Menu("ArmoryMenu"), Menu("MainMenu"), MissionEndMenu(), RouletteMenu() };
 		return manager;
 	}
 
 	static UIMenu Menu(string name)
 	{
 		return Host.Prefab(name).AddComponent<UIMenu>();
+	}
+
+	static UIMenu MissionEndMenu()
+	{
+		UIMenu menu = Menu("MissionEndMenu");
+		MissionEndAdWatchCoinBonus bonus = menu.gameObject.AddComponent<MissionEndAdWatchCoinBonus>();
+		bonus.element = Host.Prefab("Bonus Button", menu.transform).AddComponent<UIElement>();
+		bonus.element.gameObject.AddComponent<Renderer>();
+		bonus.descriptionText = bonus.element.gameObject.AddComponent<TextMesh>();
+		return menu;
+	}
+
+	static UIMenu RouletteMenu()
+	{
+		UIMenu menu = Menu("RouletteMenu");
+		menu.gameObject.AddComponent<RewardRoulette>();
+		menu.gameObject.AddComponent<RewardRouletteAdWatchFreeSpinHelper>();
+		return menu;
 	}
 
 	static UIMenu Popup(string name)
