@@ -35,6 +35,8 @@ public static class Scene
 		GameObject uiManager = UIManagerPrefab();
 		Object.Instantiate(uiManager);
 		Object.Instantiate(StorePrefab());
+		Object.Instantiate(PersistentDataPrefab());
+		Object.Instantiate(SocialNetworkPrefab(uiManager.GetComponent<UIMenuManager>().menus));
 		Place("PlayHaven Spawner").AddComponent<PlayHavenSpawner>().playHavenManager = PlayHavenPrefab(uiManager.GetComponent<UIMenuManager>().menus);
 
 		foreach (GameObject go in placed)
@@ -45,7 +47,7 @@ public static class Scene
 	public static GameObject UIManagerPrefab()
 	{
 		GameObject manager = Host.Prefab("UIManager");
-		manager.AddComponent<UIMenuManager>().menus = new UIMenu[] { Popup("GenericPopup"), Popup("LoadingPopup"), Menu("StoreMenu"), Menu("ArmoryMenu"), Menu("MainMenu"), MissionEndMenu(), RouletteMenu() };
+		manager.AddComponent<UIMenuManager>().menus = new UIMenu[] { Popup("GenericPopup"), Popup("LoadingPopup"), Menu("StoreMenu"), Menu("ArmoryMenu"), Menu("MainMenu"), MissionEndMenu(), RouletteMenu(), Menu("TweetMenu"), Menu("ScoreTweetMenu") };
 		return manager;
 	}
 
@@ -122,6 +124,62 @@ public static class Scene
 			trigger.AddComponent<PlayHavenPlacementTrigger>();
 		}
 		return manager;
+	}
+
+	public static GameObject PersistentDataPrefab()
+	{
+		GameObject data = Host.Prefab("PersistentData");
+		PersistantLevelDataManager levels = data.AddComponent<PersistantLevelDataManager>();
+		levels.chapterNames = new[] { "the JUNGLE", "tropics" };
+		levels.levelNames = new[] { "first blood", "river run", "the BRIDGE", "beach head", "palm DOWN", "last stand" };
+		levels.levelsPerChapter = 3;
+		return data;
+	}
+
+	/// <summary>
+	/// The sharing texts, icons and buttons are its children; the tweet menus are the UI manager's.
+	/// </summary>
+	public static GameObject SocialNetworkPrefab(UIMenu[] menus)
+	{
+		GameObject social = Host.Prefab("SocialNetwork");
+		social.AddComponent<RJFacebookManager>();
+		social.AddComponent<RJTwitterManager>();
+		SocialNetworkSharing sharing = social.AddComponent<SocialNetworkSharing>();
+		Transform t = social.transform;
+		sharing.gameTweetMenu = menus[7];
+		sharing.scoreTweetMenu = menus[8];
+		sharing.gameTweetIntro = Text(t, "\"I'm playing");
+		sharing.gameTweetGameTitle = Text(t, "Major Mayhem");
+		sharing.gameTweetPlatform = Text(t, string.Empty);
+		sharing.gameTweetEnding = Text(t, "and it's a blast!\"");
+		sharing.scoreTweetIntro = Text(t, "\"I scored");
+		sharing.scoreTweetScore = Text(t, string.Empty);
+		sharing.scoreTweetGame = Text(t, "in Major Mayhem");
+		sharing.scoreTweetMode = Text(t, string.Empty);
+		sharing.scoreTweetMission = Text(t, string.Empty);
+		sharing.messageParent = Host.Prefab("Message", t).transform;
+		sharing.twitterCoinsText = new[] { Text(t, string.Empty) };
+		sharing.facebookCoinsText = new[] { Text(t, string.Empty) };
+		sharing.twitterButtonIcon = new[] { Text(t, string.Empty).renderer };
+		sharing.facebookButtonIcon = new[] { Text(t, string.Empty).renderer };
+		sharing.twitterButton = new[] { Host.Prefab("Twitter Button", t).AddComponent<UIElement>() };
+		sharing.facebookButton = new[] { Host.Prefab("Facebook Button", t).AddComponent<UIElement>() };
+		sharing.twitterLoginToggle = new[] { Text(t, string.Empty).renderer };
+		sharing.facebookLoginToggle = new[] { Text(t, string.Empty).renderer };
+		sharing.twitterActive = new Material { name = "twitterActive" };
+		sharing.twitterDisabled = new Material { name = "twitterDisabled" };
+		sharing.facebookActive = new Material { name = "facebookActive" };
+		sharing.facebookDisabled = new Material { name = "facebookDisabled" };
+		return social;
+	}
+
+	static TextMesh Text(Transform parent, string text)
+	{
+		GameObject go = Host.Prefab("Text", parent);
+		go.AddComponent<Renderer>();
+		TextMesh mesh = go.AddComponent<TextMesh>();
+		mesh.text = text;
+		return mesh;
 	}
 
 	static GameObject Place(string name, Transform parent = null)
