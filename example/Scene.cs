@@ -9,6 +9,7 @@ public static class Scene
 
 	public static void Load()
 	{
+		UISpawner spawner = Spawner(Place("UISpawner"));
 		GameObject mainCamera = Place("Main Camera");
 		mainCamera.tag = "MainCamera";
 		mainCamera.AddComponent<Camera>();
@@ -16,13 +17,6 @@ public static class Scene
 		GameObject uiCamera = Place("UI Camera");
 		uiCamera.tag = "UICamera";
 		uiCamera.AddComponent<Camera>();
-
-		GameObject shared = Place("SharedParticles");
-		shared.AddComponent<SharedParticles>();
-		Place("Sparks", shared.transform).AddComponent<ParticleEmitter>();
-		GameObject smoke = Place("Smoke", shared.transform);
-		smoke.tag = "Smoke";
-		smoke.AddComponent<ParticleEmitter>();
 
 		Place("Ground").AddComponent<Ground>();
 		Place("Chopper Trigger").AddComponent<ChopperTrigger>();
@@ -32,16 +26,45 @@ public static class Scene
 		Place("Mode Select").AddComponent<GameModeSelector>();
 		Place("Input").AddComponent<InputManager>();
 		Place("Fyber").AddComponent<FyberManager>();
-		GameObject uiManager = UIManagerPrefab();
-		Object.Instantiate(uiManager);
-		Object.Instantiate(StorePrefab());
-		Object.Instantiate(PersistentDataPrefab());
-		Object.Instantiate(SocialNetworkPrefab(uiManager.GetComponent<UIMenuManager>().menus));
-		Place("PlayHaven Spawner").AddComponent<PlayHavenSpawner>().playHavenManager = PlayHavenPrefab(uiManager.GetComponent<UIMenuManager>().menus);
+		Place("PlayHaven Spawner").AddComponent<PlayHavenSpawner>().playHavenManager = PlayHavenPrefab(spawner.uiManager.GetComponent<UIMenuManager>().menus);
 
 		foreach (GameObject go in placed)
 			go.SetActive(true);
 		placed.Clear();
+	}
+
+	/// <summary>
+	/// Adds a UISpawner with every manager prefab to an inactive object.
+	/// </summary>
+	public static UISpawner Spawner(GameObject go)
+	{
+		UISpawner spawner = go.AddComponent<UISpawner>();
+		spawner.analyticsManager = Manager<PriraRia.Analytics.AnalyticsManager>();
+		spawner.saveGameManager = Manager<SaveGameManager>();
+		spawner.dynamicBinPrefab = Manager<DynamicBin>();
+		spawner.sharedParticles = Manager<SharedParticles>();
+		Host.Prefab("Sparks", spawner.sharedParticles.transform).AddComponent<ParticleEmitter>();
+		GameObject smoke = Host.Prefab("Smoke", spawner.sharedParticles.transform);
+		smoke.tag = "Smoke";
+		smoke.AddComponent<ParticleEmitter>();
+		spawner.uiManager = UIManagerPrefab();
+		spawner.socialNetworkManager = SocialNetworkPrefab(spawner.uiManager.GetComponent<UIMenuManager>().menus);
+		spawner.socialNetworkManager.AddComponent<SocialNetworkSingleton>();
+		spawner.persistantDataManager = PersistentDataPrefab();
+		spawner.persistantDataManager.AddComponent<PersistantDataSingleton>();
+		spawner.audioController = Manager<AudioControllerSingleton>();
+		spawner.dayNightCycle = Manager<DayNightCycle>();
+		spawner.preallocatedObjects = Manager<ObjectPoolManager>();
+		spawner.achievements = Manager<InGameAchievementManager>();
+		spawner.storeItems = StorePrefab();
+		return spawner;
+	}
+
+	static GameObject Manager<T>() where T : Component, new()
+	{
+		GameObject manager = Host.Prefab(typeof(T).Name);
+		manager.AddComponent<T>();
+		return manager;
 	}
 
 	public static GameObject UIManagerPrefab()

@@ -48,4 +48,5 @@ public class Recorder : MonoBehaviour
 	void OnGroundExit(GameObject ground) { heard.Add("exit " + ground.name); }
 	void OnChopperTriggerEnter() { heard.Add("chopper"); }
 	void Hit(int damage, string by) { heard.Add(damage + " by " + by); }
+	void PersistData() { heard.Add("persist"); }
 }
