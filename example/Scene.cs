@@ -172,12 +172,12 @@ public static class Scene
 		sharing.gameTweetMenu = menus[7];
 		sharing.scoreTweetMenu = menus[8];
 		sharing.gameTweetIntro = Text(t, "\"I'm playing");
-		sharing.gameTweetGameTitle = Text(t, "Major Mayhem");
+		sharing.gameTweetGameTitle = Text(t, "this game");
 		sharing.gameTweetPlatform = Text(t, string.Empty);
 		sharing.gameTweetEnding = Text(t, "and it's a blast!\"");
 		sharing.scoreTweetIntro = Text(t, "\"I scored");
 		sharing.scoreTweetScore = Text(t, string.Empty);
-		sharing.scoreTweetGame = Text(t, "in Major Mayhem");
+		sharing.scoreTweetGame = Text(t, "in this game");
 		sharing.scoreTweetMode = Text(t, string.Empty);
 		sharing.scoreTweetMission = Text(t, string.Empty);
 		sharing.messageParent = Host.Prefab("Message", t).transform;

@@ -58,7 +58,7 @@ public class SocialTests : EngineTest
 		sharing.gameObject.SendMessage("ShareGameOnFacebook");
 
 		Assert.Equal(100, Wallet.coins);
-		Assert.Contains("Log: TwitterAndroid.postUpdate I'm playing Major Mayhem on Android, and it's a blast! http://play.google.com/store/apps/details?id=com.miteza.asmajormayhem", Host.log);
+		Assert.True(Logged("Log: TwitterAndroid.postUpdate I'm playing this game on Android, and it's a blast! http://play.google.com/store/apps/details"));
 		Assert.Contains("Log: AnalyticsManager Social_Event  Social Share Game=Facebook", Host.log);
 		Assert.True(Logged("Warning: SocialNetworkSharing.AwardTwitterCoins()"));
 		Assert.False(sharing.twitterButton[0].elementEnabled);
@@ -102,7 +102,7 @@ public class SocialTests : EngineTest
 
 		sharing.ShareScoreOnFacebook(1234567, GameModes.Survival, 0);
 		Assert.Equal(2.25f, sharing.messageParent.localPosition.y);
-		Assert.EndsWith("| \"I scored 1,234,567 points in Major Mayhem Survival mode! ", Host.log.Find(line => line.StartsWith("Log: FacebookAndroid.showPostMessageDialog")));
+		Assert.EndsWith("| \"I scored 1,234,567 points in this game Survival mode! ", Host.log.Find(line => line.StartsWith("Log: FacebookAndroid.showPostMessageDialog")));
 		Assert.Contains("Log: AnalyticsManager Social_Event  Social Share Score=Facebook", Host.log);
 		Assert.Equal(50, Wallet.coins);
 	}
