@@ -13,39 +13,10 @@ public static class IABAndroidManager
 	public static event Action transactionsRestoredEvent;
 	public static event Action<string> transactionRestoreFailedEvent;
 
-	public static void billingSupported(bool isSupported)
-	{
-		if (billingSupportedEvent != null)
-			billingSupportedEvent(isSupported);
-	}
-
-	public static void purchaseSucceeded(string productId)
-	{
-		if (purchaseSucceededEvent != null)
-			purchaseSucceededEvent(productId);
-	}
-
-	public static void purchaseCancelled(string productId)
-	{
-		if (purchaseCancelledEvent != null)
-			purchaseCancelledEvent(productId);
-	}
-
-	public static void purchaseRefunded(string productId)
-	{
-		if (purchaseRefundedEvent != null)
-			purchaseRefundedEvent(productId);
-	}
-
-	public static void transactionsRestored()
-	{
-		if (transactionsRestoredEvent != null)
-			transactionsRestoredEvent();
-	}
-
-	public static void transactionRestoreFailed(string error)
-	{
-		if (transactionRestoreFailedEvent != null)
-			transactionRestoreFailedEvent(error);
-	}
+	public static void billingSupported(bool isSupported) { if (billingSupportedEvent != null) billingSupportedEvent(isSupported); }
+	public static void purchaseSucceeded(string productId) { if (purchaseSucceededEvent != null) purchaseSucceededEvent(productId); }
+	public static void purchaseCancelled(string productId) { if (purchaseCancelledEvent != null) purchaseCancelledEvent(productId); }
+	public static void purchaseRefunded(string productId) { if (purchaseRefundedEvent != null) purchaseRefundedEvent(productId); }
+	public static void transactionsRestored() { if (transactionsRestoredEvent != null) transactionsRestoredEvent(); }
+	public static void transactionRestoreFailed(string error) { if (transactionRestoreFailedEvent != null) transactionRestoreFailedEvent(error); }
 }
