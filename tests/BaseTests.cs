@@ -174,7 +174,7 @@ public class BaseTests : EngineTest
 		emit.maxSpawnVelocity = 9;
 		emit.Emit();
 
-		float[][] expected = { new[] { 0f, 20 }, new[] { -20f, 0 }, new[] { 0f, -20 }, new[] { 20f, 0 }, new[] { 54f, 72 } };
+		float[][] expected = { new[] { 0f, 20 }, new[] { -20f, 0 }, new[] { 0f, -20 }, new[] { 20f, 0 }, new[] { 30f, 40 } };
 		for (int i = 0; i < 5; i++)
 		{
 			Assert.Equal(expected[i][0], particles.particles[i].velocity.x, 3);

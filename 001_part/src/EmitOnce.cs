@@ -136,11 +136,11 @@ public class EmitOnce : MonoBehaviour
                         }
                         if(local_v.sqrMagnitude > 0)
                         {
-                            if(local_v.sqrMagnitude < minSpawnVelocity)
+                            if(local_v.magnitude < minSpawnVelocity)
                             {
                                 local_v = local_v.normalized * minSpawnVelocity;
                             }
-                            else if(local_v.sqrMagnitude > maxSpawnVelocity)
+                            else if(local_v.magnitude > maxSpawnVelocity)
                             {
                                 local_v = local_v.normalized * maxSpawnVelocity;
                             }

@@ -30,10 +30,15 @@ public class MissionEndAdWatchCoinBonus : MonoBehaviour
 
 	private void Awake()
 	{
-		// Subscribed in Awake and never removed, so every completed mission makes the bonus
-		// available again.
+		// Subscribed in Awake and removed only at destroy, so every completed mission makes the
+		// bonus available again.
 		MissionEvents.onMissionComplete = (Action)Delegate.Combine(MissionEvents.onMissionComplete, new Action(OnMissionComplete));
 		SetCoinsText();
+	}
+
+	private void OnDestroy()
+	{
+		MissionEvents.onMissionComplete = (Action)Delegate.Remove(MissionEvents.onMissionComplete, new Action(OnMissionComplete));
 	}
 
 	private void OnMissionComplete()

@@ -346,11 +346,6 @@ public class SocialNetworkSharing : MonoBehaviour {
 	private void ShareScoreOnTwitter( ) {
 		string message = GetScoreTweetText();
 
-		string gameUrl = string.Empty;
-
-		gameUrl = androidLink;
-		message = message + " " + gameUrl;
-
 		AnalyticsManager.OnEventWithCustomParameter( "Social_Event", string.Empty, "Social Share Score", "Twitter" );
 		RJTwitterManager.PostUpdate( message );
 	}
