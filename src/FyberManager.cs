@@ -119,28 +119,28 @@ public class FyberManager : MonoBehaviour
 	{
 		// A second copy arriving with a new scene destroys itself before subscribing, so handlers
 		// are registered only once.
-		if ((bool)instance)
+		if (instance)
 		{
-			UnityEngine.Object.DestroyImmediate(base.gameObject);
+			DestroyImmediate(gameObject);
 			return;
 		}
-		MissionEvents.onMissionStart = (Action)Delegate.Combine(MissionEvents.onMissionStart, new Action(RequestInterstitialAd));
+		MissionEvents.onMissionStart += RequestInterstitialAd;
 		FyberLogger.EnableLogging(false);
 		instance = this;
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 		string appID = "YOUR_FYBER_APP_ID";
 		string securityToken = "YOUR_FYBER_SECURITY_TOKEN";
 		// Manual precaching means ads load only when a requester below asks for one.
 		Fyber.With(appID).WithManualPrecaching().WithSecurityToken(securityToken)
 			.Start();
-		Store.onStoreDataLoaded = (Action)Delegate.Combine(Store.onStoreDataLoaded, new Action(OnStoreDataLoaded));
-		Store.onVendorPurchaseComplete = (Action)Delegate.Combine(Store.onVendorPurchaseComplete, new Action(OnPurchaseComplete));
-		FyberCallback.NativeError = (Action<string>)Delegate.Combine(FyberCallback.NativeError, new Action<string>(OnNativeExceptionReceivedFromSDK));
-		FyberCallback.AdAvailable = (Action<Ad>)Delegate.Combine(FyberCallback.AdAvailable, new Action<Ad>(OnAdAvailable));
-		FyberCallback.AdNotAvailable = (Action<AdFormat>)Delegate.Combine(FyberCallback.AdNotAvailable, new Action<AdFormat>(OnAdNotAvailable));
-		FyberCallback.RequestFail = (Action<RequestError>)Delegate.Combine(FyberCallback.RequestFail, new Action<RequestError>(OnRequestFail));
-		FyberCallback.AdStarted = (Action<Ad>)Delegate.Combine(FyberCallback.AdStarted, new Action<Ad>(OnAdStarted));
-		FyberCallback.AdFinished = (Action<AdResult>)Delegate.Combine(FyberCallback.AdFinished, new Action<AdResult>(OnAdFinished));
+		Store.onStoreDataLoaded += OnStoreDataLoaded;
+		Store.onVendorPurchaseComplete += OnPurchaseComplete;
+		FyberCallback.NativeError += OnNativeExceptionReceivedFromSDK;
+		FyberCallback.AdAvailable += OnAdAvailable;
+		FyberCallback.AdNotAvailable += OnAdNotAvailable;
+		FyberCallback.RequestFail += OnRequestFail;
+		FyberCallback.AdStarted += OnAdStarted;
+		FyberCallback.AdFinished += OnAdFinished;
 		StartCoroutine(StartDelayedRequests());
 	}
 
@@ -158,7 +158,7 @@ public class FyberManager : MonoBehaviour
 
 	public void OnNativeExceptionReceivedFromSDK(string message)
 	{
-		Debug.LogError(message, base.gameObject);
+		Debug.LogError(message, gameObject);
 	}
 
 	private IEnumerator StartDelayedRequests()
@@ -255,7 +255,7 @@ public class FyberManager : MonoBehaviour
 	private void OnAdFinished(AdResult result)
 	{
 		// Closes the popup opened by StartRewardedVideoAd, whatever the ad type or result.
-		if ((bool)loadingPopup)
+		if (loadingPopup)
 		{
 			loadingPopup.Dismiss();
 			loadingPopup = null;
@@ -392,7 +392,7 @@ public class FyberManager : MonoBehaviour
 			rewardedVideoAd.Start();
 			RewardedVideoAd = null;
 		}
-		else if ((bool)loadingPopup && !loadingPopup.Dismissed)
+		else if (loadingPopup && !loadingPopup.Dismissed)
 		{
 			// Only offered when the wait ended on its own; "NO" runs the cancelled callback and
 			// "YES" retries with the same callbacks.
@@ -401,7 +401,7 @@ public class FyberManager : MonoBehaviour
 		else
 		{
 			// The player dismissed the popup, so the attempt counts as cancelled.
-			if ((bool)loadingPopup)
+			if (loadingPopup)
 			{
 				loadingPopup.Dismiss();
 				loadingPopup = null;

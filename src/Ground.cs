@@ -10,21 +10,21 @@ public class Ground : MonoBehaviour
 	{
 		// Sent up the other object's hierarchy with this ground as the argument; objects without a
 		// handler are ignored.
-		otherCollider.gameObject.SendMessageUpwards("OnGroundEnter", base.gameObject, SendMessageOptions.DontRequireReceiver);
+		otherCollider.gameObject.SendMessageUpwards("OnGroundEnter", gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void OnTriggerExit(Collider otherCollider)
 	{
-		otherCollider.gameObject.SendMessageUpwards("OnGroundExit", base.gameObject, SendMessageOptions.DontRequireReceiver);
+		otherCollider.gameObject.SendMessageUpwards("OnGroundExit", gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void OnCollisionEnter(Collision collision)
 	{
-		collision.gameObject.SendMessageUpwards("OnGroundEnter", base.gameObject, SendMessageOptions.DontRequireReceiver);
+		collision.gameObject.SendMessageUpwards("OnGroundEnter", gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void OnCollisionExit(Collision collision)
 	{
-		collision.gameObject.SendMessageUpwards("OnGroundExit", base.gameObject, SendMessageOptions.DontRequireReceiver);
+		collision.gameObject.SendMessageUpwards("OnGroundExit", gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -32,13 +31,13 @@ public class MissionEndAdWatchCoinBonus : MonoBehaviour
 	{
 		// Subscribed in Awake and removed only at destroy, so every completed mission makes the
 		// bonus available again.
-		MissionEvents.onMissionComplete = (Action)Delegate.Combine(MissionEvents.onMissionComplete, new Action(OnMissionComplete));
+		MissionEvents.onMissionComplete += OnMissionComplete;
 		SetCoinsText();
 	}
 
 	private void OnDestroy()
 	{
-		MissionEvents.onMissionComplete = (Action)Delegate.Remove(MissionEvents.onMissionComplete, new Action(OnMissionComplete));
+		MissionEvents.onMissionComplete -= OnMissionComplete;
 	}
 
 	private void OnMissionComplete()
@@ -49,7 +48,7 @@ public class MissionEndAdWatchCoinBonus : MonoBehaviour
 	private void OnDisable()
 	{
 		placementActive = false;
-		FyberManager.onRewardedVideoAdChanged = (Action)Delegate.Remove(FyberManager.onRewardedVideoAdChanged, new Action(OnRewardedVideoCacheChanged));
+		FyberManager.onRewardedVideoAdChanged -= OnRewardedVideoCacheChanged;
 	}
 
 	private void OnRewardedVideoCacheChanged()
@@ -75,7 +74,7 @@ public class MissionEndAdWatchCoinBonus : MonoBehaviour
 
 	private void OnEnable()
 	{
-		FyberManager.onRewardedVideoAdChanged = (Action)Delegate.Combine(FyberManager.onRewardedVideoAdChanged, new Action(OnRewardedVideoCacheChanged));
+		FyberManager.onRewardedVideoAdChanged += OnRewardedVideoCacheChanged;
 		// Updates the button immediately rather than waiting for the next change of the
 		// rewarded-video cache.
 		OnRewardedVideoCacheChanged();
