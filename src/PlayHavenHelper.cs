@@ -109,10 +109,10 @@ public class PlayHavenHelper : MonoBehaviour
                     return;
             }
 
-            PlayHaven.Purchase testPurchase = new PlayHaven.Purchase();
-            testPurchase.productIdentifier = purchase.productId;
+            PlayHaven.Purchase playHavenPurchase = new PlayHaven.Purchase();
+            playHavenPurchase.productIdentifier = purchase.productId;
 
-            PlayHavenManager.Instance.ProductPurchaseTrackingRequest(testPurchase, purchaseState);
+            PlayHavenManager.Instance.ProductPurchaseTrackingRequest(playHavenPurchase, purchaseState);
         }
         catch (System.Exception exc)
         {

@@ -243,7 +243,6 @@ public class SocialNetworkSharing : MonoBehaviour {
 
 			url = androidLink;
 
-			message = message;
 			string platformText = GetPlatformText();
 			if( platformText != string.Empty ) message += " " + platformText;
 			
@@ -363,7 +362,6 @@ public class SocialNetworkSharing : MonoBehaviour {
 
 		url = androidLink;
 	
-		message = message;
 		string platformText = GetPlatformText();
 		if( platformText != string.Empty ) message += " " + platformText;
 
